@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+
+public class Fuel : MonoBehaviour 
+{
+	public float fuel;
+	public int multiplyer;
+	public Action OnNoFuel;
+
+	void Update() 
+	{
+		OnUseFuel(multiplyer);	
+	}
+
+	public void OnEnable()
+	{
+		fuel = PlayerPrefs.GetFloat("Fuel"+ ALRORIOSingleton<Gameplay>.I.CarIndex);
+		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Basic)
+		{
+			multiplyer = 20;
+		}
+		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Medium)
+		{
+			multiplyer = 13;
+		}
+		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Advanced)
+		{
+			multiplyer = 7;
+		}
+	}
+
+	public void OnUseFuel(int multiplyer)
+	{
+		if (fuel > 0)
+		{
+			// Burn per second is 0.1 × multiplyer: 2 for Basic, 1.3 for Medium, 0.7 for Advanced.
+			fuel -= (0.1f * multiplyer * Time.deltaTime);	
+		}
+		
+		if (fuel <= 0)
+		{
+			// EndRound is called every frame while fuel stays at or below zero.
+			ALRORIOSingleton<Gameplay>.I.EndRound();
+		}
+	}
+}

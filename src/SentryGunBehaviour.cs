@@ -1,0 +1,111 @@
+using UnityEngine;
+
+public class SentryGunBehaviour : MonoBehaviour {
+   
+	public Collider[] enemies;
+    public Transform rayOrigin;
+
+    public float turnSpeed;
+    public float turretSightRadius;
+    public Ray ray;
+    public RaycastHit hit;
+    public Transform topBody;
+    public Transform ThisT { get; private set; }
+
+    public void OnEnable()
+    {
+        audioSource = audio;
+        audioSource.clip = gunshot;
+        // Ammo is reloaded from the save each time the turret is enabled.
+        ammo = PlayerPrefs.GetInt("Ammo" + Gameplay.I.CarIndex);
+        Debug.Log("Current Ammo amount is " + ammo);
+		
+		turretSightRadius = 25f;
+    }
+
+    public AudioSource audioSource;
+    public AudioClip gunshot;
+    public float nextFire;
+    public float fireRate;
+    public int ammo;
+
+	
+    public void Update()
+    {
+        FindTarget();
+    }
+	
+
+	public void FindTarget(){
+	
+		// Fires at most once per fireRate seconds of PerT.I.TimeSec.
+		if(PerT.I.TimeSec > nextFire){
+			
+			Debug.Log("�3");
+        enemies = Physics.OverlapSphere(transform.position, turretSightRadius);
+		
+         if(enemies == null || enemies.Length == 0){
+           return;
+		 }
+		 
+		 var firePosition = GetEnemy();		 
+		 	 
+		 if(firePosition == null){
+		 return;
+		 }
+		 
+		 if(ammo > 0){
+			
+			// Falls back to aiming the whole object when no turret top is assigned.
+			if(topBody == null){
+				topBody = transform;
+				}
+			topBody.LookAt(firePosition.gameObject.transform.position);
+			Debug.Log("Target hit is: " + firePosition.name);
+            Fire(firePosition);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Returns the first collider tagged "Enemy" in overlap order, not the nearest one.
+	/// </summary>
+	Collider GetEnemy(){
+		
+		foreach (var enemy in enemies)
+		{
+         if(enemy.collider.tag == "Enemy"){			
+		 return enemy;
+        }		
+		}		
+		return null;
+	}
+
+	
+    public void Fire(Collider firePosition)
+    {
+        nextFire = PerT.I.TimeSec + fireRate;
+		
+		
+		
+        // The ray follows the turret's forward after LookAt. Ammo (10 per shot) and damage (200)
+        // are applied only when it hits something.
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
+        {
+		if(audioSource == null){
+			audioSource = GetComponent<AudioSource>();
+		}
+        if (!audioSource.isPlaying && gunshot != null)
+        {
+            audioSource.Play();
+            
+        }
+		Debug.Log("AudioPlay");
+		
+        ammo -= 10;
+		
+		firePosition.collider.gameObject.GetComponent<Health>().Cnt -= 200;
+		firePosition.collider.rigidbody.AddForce((firePosition.collider.gameObject.GetComponent<EnemyContainer>().ThisT.position - topBody.position).normalized * 2);
+		}
+	}
+}
