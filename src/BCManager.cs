@@ -182,7 +182,7 @@ public class BCAdvanced : BC
     /// Stop() without an argument, as called by Begin when replacing a run and by SetAlpha, counts
     /// as a failure and fires OnFail.
     /// </summary>
-    public override void Stop(bool completed)
+    public override void Stop(bool completed = false)
     {
         if (completed)
         {
