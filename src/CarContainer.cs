@@ -50,7 +50,7 @@ public class CarContainer : GuiALRORIO<CarContainer>
 		{
 			carControl.SidewaysWheelFriction.grip = 400f;
 		}
-		currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponUpgrades" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
 	}
 
 	private void Update()

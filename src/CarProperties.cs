@@ -67,8 +67,11 @@ public class CarProperties : MonoBehaviour
 		if(ALRORIOSingleton<Gameplay>.I == null)
 			return;
 
+		// Each car reads the saves kept under its own place in Gameplay's list of vehicles
+		int carIndex = System.Array.IndexOf(ALRORIOSingleton<Gameplay>.I.allVehicles, gameObject);
+
 		//If any of the player saves are stored save them, but only if the float and int values are different to 0
-		if(PlayerPrefs.GetFloat("Fuel" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetFloat("Fuel" + carIndex) == 0)
 		{
 			// Starting defaults: fuel 20, engine 5, tyres 600, and 2 upgrades each for fuel,
 			// engine and tyres.
@@ -76,63 +79,63 @@ public class CarProperties : MonoBehaviour
 		}
 		else
 		{
-			m_currentFuel = PlayerPrefs.GetFloat("Fuel" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentFuel = PlayerPrefs.GetFloat("Fuel" + carIndex);
 		}
-		if(PlayerPrefs.GetInt("CurrentFuelPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetInt("CurrentFuelPUpgrades.I" + carIndex) == 0)
 		{
 			m_currentFuelUpgrades = 2;
 			Debug.Log ("Start off fuel set");
 		}
 		else
 		{
-			m_currentFuelUpgrades = PlayerPrefs.GetInt("CurrentFuelPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentFuelUpgrades = PlayerPrefs.GetInt("CurrentFuelPUpgrades.I" + carIndex);
 			Debug.Log ("Restoring saved fuel");
 		}
 
-		if(PlayerPrefs.GetFloat("Engine" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetFloat("Engine" + carIndex) == 0)
 		{
 			m_currentEngine = 5;
 		}
 		else
 		{
-			m_currentEngine = PlayerPrefs.GetFloat("Engine" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentEngine = PlayerPrefs.GetFloat("Engine" + carIndex);
 		}
-		if(PlayerPrefs.GetInt("CurrentEnginePUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetInt("CurrentEnginePUpgrades.I" + carIndex) == 0)
 		{
 			m_currentEngineUpgrades = 2;
 		}
 		else
 		{
-			m_currentEngineUpgrades = PlayerPrefs.GetInt("CurrentEnginePUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentEngineUpgrades = PlayerPrefs.GetInt("CurrentEnginePUpgrades.I" + carIndex);
 		}
 
 		// Transmission, boost, weapon and ammo have no default and stay 0 until saved.
-		m_currentTransmission = PlayerPrefs.GetFloat("Transmission" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		m_currentTransmissionUpgrades = PlayerPrefs.GetInt("CurrentTransmissionPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		m_currentTransmission = PlayerPrefs.GetFloat("Transmission" + carIndex);
+		m_currentTransmissionUpgrades = PlayerPrefs.GetInt("CurrentTransmissionPUpgrades.I" + carIndex);
 
-		m_currentBoost = PlayerPrefs.GetFloat("Boost" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		m_currentBoostUpgrades = PlayerPrefs.GetInt("CurrentBoostPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		m_currentBoost = PlayerPrefs.GetFloat("Boost" + carIndex);
+		m_currentBoostUpgrades = PlayerPrefs.GetInt("CurrentBoostPUpgrades.I" + carIndex);
 
-		if(PlayerPrefs.GetFloat("Tyres" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetFloat("Tyres" + carIndex) == 0)
 		{
 			m_currentTyres = 600;
 		}
 		else
 		{
-			m_currentTyres = PlayerPrefs.GetFloat("Tyres" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentTyres = PlayerPrefs.GetFloat("Tyres" + carIndex);
 		}
-		if(PlayerPrefs.GetInt("CurrentTyrePUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex) == 0)
+		if(PlayerPrefs.GetInt("CurrentTyrePUpgrades.I" + carIndex) == 0)
 		{
 			m_currentTyreUpgrades = 2;
 		}
 		else
 		{
-			m_currentTyreUpgrades = PlayerPrefs.GetInt("CurrentTyrePUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			m_currentTyreUpgrades = PlayerPrefs.GetInt("CurrentTyrePUpgrades.I" + carIndex);
 		}
 
-		m_currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		m_currentAmmo = PlayerPrefs.GetInt("Ammo" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		m_currentAmmoUpgrades = PlayerPrefs.GetInt("CurrentAmmoPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		m_currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponPUpgrades.I" + carIndex);
+		m_currentAmmo = PlayerPrefs.GetInt("Ammo" + carIndex);
+		m_currentAmmoUpgrades = PlayerPrefs.GetInt("CurrentAmmoPUpgrades.I" + carIndex);
 		
 		//Enables or disables the weapon visually
 		if(m_currentWeaponUpgrades == 1)

@@ -120,7 +120,7 @@ public class EnemyContainer : MonoBehaviour
 		distanceFromTarget = Vector3.Distance(ThisT.position, ALRORIOSingleton<Gameplay>.I.CurrentCarT.position);
 	}
 
-	private void Attack_Update()
+	private void Run_Update()
 	{
 		UpdateDistance();
 		
@@ -130,7 +130,7 @@ public class EnemyContainer : MonoBehaviour
 		}
  	}
 	
-	private void Run_Update()
+	private void Attack_Update()
 	{
 		UpdateDistance();
 

@@ -155,6 +155,7 @@ public class Gameplay : ALRORIOSingleton<Gameplay>
 		//Start we playing! //
 		
         SetState(PLAY_STATE.Playing);
+        PUpgrades.I.PT.FadePanelIn(0.7f);
     }
 
 	

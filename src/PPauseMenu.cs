@@ -19,6 +19,7 @@ public class PPauseMenu : GuiALRORIO<PPauseMenu>
 	 
 	private void ResumeGame()
 	{
+		Gameplay.I.SetState(Gameplay.PLAY_STATE.Playing);
 		I.PT.FadePanelOut();
 		PHud.I.PT.FadePanelIn();
 	}//ResumeGame

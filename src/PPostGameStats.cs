@@ -119,6 +119,7 @@ public class PPostGameStats : GuiALRORIO<PPostGameStats>
 		Gameplay.I.CurrentCar.GetComponent<Distance>().checkPointCache = null;
 		Distance.distance = 0;
 		EnemyContainer.zombiesKilled = 0;
+		EnemyContainer.bonusPoints = 0;
 		currencyThatRound = 0;
 		distanceTravelled = 0;
 		zombiesKilled = 0;

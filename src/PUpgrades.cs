@@ -115,6 +115,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			// The player has already completed a single round and is prompted in to the garage
 			// They have been awarded money for their completed round
 			availableCurrency = PlayerPrefs.GetFloat("Currency");
+			PPostGameStats.daysPassed = PlayerPrefs.GetInt("DaysPassed");
 		}
 		
 		// The player's currency is updated with the cash made in the last round
@@ -139,12 +140,12 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 		m_maxTransmissionUpgrades = Gameplay.I.CurrentCarProperties.m_maxTransmissionUpgrades;
 		
 		// Sliders are set to the car's current upgrade levels
-		fuelBar.sliderValue = PlayerPrefs.GetInt("CurrentFuelUpgrades" + Gameplay.I.CurrentCar)/m_maxFuelUpgrades;
-		engineBar.sliderValue = PlayerPrefs.GetInt("CurrentEngineUpgrades" + Gameplay.I.CurrentCar)/m_maxEngineUpgrades;
-		transmissionBar.sliderValue = PlayerPrefs.GetInt("CurrentTransmissionUpgrades" + Gameplay.I.CurrentCar)/m_maxTransmissionUpgrades;
-		boostBar.sliderValue = PlayerPrefs.GetInt("CurrentBoostUpgrades" + Gameplay.I.CurrentCar)/m_maxBoostUpgrades;
-		tyresBar.sliderValue = PlayerPrefs.GetInt("CurrentTyreUpgrades" + Gameplay.I.CurrentCar)/m_maxTyreUpgrades;
-		ammoBar.sliderValue = PlayerPrefs.GetInt("CurrentAmmoUpgrades" + Gameplay.I.CurrentCar)/m_maxAmmoUpgrades;
+		fuelBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentFuelPUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxFuelUpgrades;
+		engineBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentEnginePUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxEngineUpgrades;
+		transmissionBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentTransmissionPUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxTransmissionUpgrades;
+		boostBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentBoostPUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxBoostUpgrades;
+		tyresBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentTyrePUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxTyreUpgrades;
+		ammoBar.sliderValue = (float)PlayerPrefs.GetInt("CurrentAmmoPUpgrades.I" + Gameplay.I.CarIndex)/(float)m_maxAmmoUpgrades;
 		
 		// Players currency is set as text on the screen
 		currencyText.text = availableCurrency.ToString("$000000");
