@@ -72,6 +72,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			// Frames here take no real time; while a download runs in the background each takes a moment.
 			if (WWW.AnyDownloading) Thread.Sleep(1);
 			frameCount++;
 			Input.BeginFrame();
@@ -182,26 +183,22 @@ namespace UnityEngine
 			if (mb.enabled && !mb.destroyed) Call(mb, "OnEnable");
 		}
 
+		/// <summary>Wakes what becomes active; what becomes inactive loses its coroutines.</summary>
 		internal static void SetActive(GameObject go, bool value)
 		{
 			if (go.active == value) return;
-			bool was = go.activeInHierarchy;
+			var before = Subtree(go).Where(g => g.activeInHierarchy).ToList();
 			go.active = value;
-			if (loading || was == go.activeInHierarchy) return;
-			foreach (var mb in Subtree(go).Where(g => g.activeSelf || g == go).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
-			{
-				if (!mb.go.activeInHierarchy && value) continue;
-				if (value) Wake(mb);
-				else if (mb.enabled) Call(mb, "OnDisable");
-			}
+			if (loading) return;
+			foreach (var mb in Subtree(go).Where(g => g.activeInHierarchy).Except(before).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+				Wake(mb);
+			StopDeadCoroutines();
 		}
 
 		internal static void EnabledChanged(Behaviour b)
 		{
 			var mb = b as MonoBehaviour;
-			if (mb == null || loading || !mb.go.activeInHierarchy) return;
-			if (mb.enabled) Wake(mb);
-			else Call(mb, "OnDisable");
+			if (mb != null && mb.enabled && !loading && mb.go.activeInHierarchy) Wake(mb);
 		}
 
 		internal static void Destroy(Object obj, float t)
@@ -236,12 +233,12 @@ namespace UnityEngine
 					objects.Remove(g);
 				}
 			}
-			else if (component != null && !(component is Transform))
+			else if (component == null) obj.destroyed = true;
+			else if (!(component is Transform))
 			{
 				component.destroyed = true;
 				component.go.components.Remove(component);
 			}
-			else obj.destroyed = true;
 		}
 
 		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -392,19 +389,21 @@ namespace UnityEngine
 			return !c.done && c.owner && !c.owner.pendingDestroy && c.owner.go.activeInHierarchy;
 		}
 
+		static void StopDeadCoroutines()
+		{
+			foreach (var c in coroutines.Where(c => !Alive(c)).ToList())
+			{
+				c.done = true;
+				coroutines.Remove(c);
+			}
+		}
+
 		static void RunCoroutines()
 		{
+			StopDeadCoroutines();
 			foreach (var c in coroutines.ToList())
-			{
-				if (c.done) continue;
-				if (!Alive(c))
-				{
-					c.done = true;
-					coroutines.Remove(c);
-				}
-				else if (c.endOfFrame == inEndOfFrame && frameCount >= c.wakeFrame && Time.time >= c.wakeTime
+				if (Alive(c) && c.endOfFrame == inEndOfFrame && frameCount >= c.wakeFrame && Time.time >= c.wakeTime
 					&& (c.www == null || c.www.isDone)) Step(c);
-			}
 		}
 
 		// ------------
