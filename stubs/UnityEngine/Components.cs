@@ -143,7 +143,7 @@ namespace UnityEngine
 
 		public bool Play(string clip)
 		{
-			var state = this[clip];
+			_ = this[clip]; // the clip gets a state the first time it is named
 			playing = clip;
 			return true;
 		}
