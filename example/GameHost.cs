@@ -35,18 +35,17 @@ public static class GameHost
 		for (int i = 0; i < frames; i++) Engine.Frame();
 	}
 
-	public static void Press(KeyCode key)
-	{
-		Engine.SetKey(key, true);
-		Engine.Frame();
-		Engine.SetKey(key, false);
-	}
+	/// <summary>Keys down together for one frame.</summary>
+	public static void Press(params KeyCode[] keys) { Hold(keys, 0); }
 
-	public static void Hold(KeyCode key, float seconds)
+	public static void Hold(KeyCode key, float seconds) { Hold(new[] { key }, seconds); }
+
+	/// <summary>Keys down together for that many seconds of frames.</summary>
+	public static void Hold(KeyCode[] keys, float seconds)
 	{
-		Engine.SetKey(key, true);
+		foreach (var key in keys) Engine.SetKey(key, true);
 		Wait(seconds);
-		Engine.SetKey(key, false);
+		foreach (var key in keys) Engine.SetKey(key, false);
 	}
 
 	/// <summary>Mouse axes for the next frame.</summary>

@@ -19,8 +19,8 @@ public static class Program
 				switch (words[0])
 				{
 					case "wait": GameHost.Wait(Number(words[1])); break;
-					case "press": GameHost.Press(Key(words[1])); break;
-					case "hold": GameHost.Hold(Key(words[1]), Number(words[2])); break;
+					case "press": GameHost.Press(Keys(words, words.Length)); break;
+					case "hold": GameHost.Hold(Keys(words, words.Length - 1), Number(words[^1])); break;
 					case "mouse": GameHost.Mouse(Number(words[1]), Number(words[2])); break;
 					case "click": GameHost.Click(words[1], words[2]); break;
 					case "screen": Console.Write(GameHost.Screen()); break;
@@ -37,6 +37,9 @@ public static class Program
 	}
 
 	static float Number(string word) { return float.Parse(word, System.Globalization.CultureInfo.InvariantCulture); }
+
+	/// <summary>The key names from the second word up to (not including) the word at end; at least one.</summary>
+	static KeyCode[] Keys(string[] words, int end) { return Array.ConvertAll(words[1..Math.Max(2, end)], Key); }
 
 	static KeyCode Key(string word) { return (KeyCode)Enum.Parse(typeof(KeyCode), word, true); }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the vehicle physics package's CarControl and CarVisuals: a plain car that speeds up
 // along its forward while the player holds the Vertical axis, up to a top speed that grows with the
-// motor's peak, and steers with the Horizontal axis.
+// motor's peak, and steers with the Horizontal axis. While it reads the player's input it takes the
+// handbrake from the Space key and lets the brake off (S slows and reverses through the throttle).
 using UnityEngine;
 
 public class CarFrictionCurve
@@ -28,6 +29,8 @@ public class CarControl : MonoBehaviour
 		{
 			throttle = Input.GetAxis("Vertical");
 			steerInput = Input.GetAxis("Horizontal");
+			brakeInput = 0;
+			handbrakeInput = Input.GetKey(KeyCode.Space) ? 1 : 0;
 		}
 
 		float topSpeed = motorPerformancePeak * 6;
