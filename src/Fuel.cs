@@ -6,6 +6,7 @@ public class Fuel : MonoBehaviour
 	public float fuel;
 	public int multiplyer;
 	public Action OnNoFuel;
+	private bool roundEnded;
 
 	void Update() 
 	{
@@ -14,6 +15,7 @@ public class Fuel : MonoBehaviour
 
 	public void OnEnable()
 	{
+		roundEnded = false;
 		fuel = PlayerPrefs.GetFloat("Fuel"+ ALRORIOSingleton<Gameplay>.I.CarIndex);
 		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Basic)
 		{
@@ -37,9 +39,10 @@ public class Fuel : MonoBehaviour
 			fuel -= (0.1f * multiplyer * Time.deltaTime);	
 		}
 		
-		if (fuel <= 0)
+		if (fuel <= 0 && !roundEnded)
 		{
-			// EndRound is called every frame while fuel stays at or below zero.
+			// The round ends once a tank; OnEnable refills it for the next round.
+			roundEnded = true;
 			ALRORIOSingleton<Gameplay>.I.EndRound();
 		}
 	}

@@ -431,9 +431,8 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	private void SellTyres()
 	{
-		// The tyre sell check looks at the tyre amount rather than the upgrade count; each sale
-		// removes 25 and one count.
-		if(Gameplay.I.CurrentCarProperties.m_currentTyres > 0)
+		// Each sale removes 25 and one count.
+		if(Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades > 0)
 		{
 			Debug.Log("You have sold a tyre upgrade");
 			Gameplay.I.CurrentCarProperties.m_currentTyres -= 25f;

@@ -17,6 +17,7 @@ public class SaveAndLoad : ALRORIOSingleton<SaveAndLoad> {
         }
 
         PlayerPrefs.SetFloat("Currency", PUpgrades.availableCurrency);
+        PlayerPrefs.SetInt("CarIndex", Gameplay.I.CarIndex);
 
         // Only the current car is saved, under keys suffixed with CarIndex. Readers must use
         // exactly the same strings, including the ".I" text.
