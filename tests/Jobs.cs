@@ -131,11 +131,9 @@ public class Jobs : Play
 		Assert.True(Car.GetComponent<CarContainer>().inGameWeapon.activeSelf);
 		Assert.Equal(1, Car.GetComponent<CarContainer>().currentWeaponUpgrades);
 
-		Engine.SetKey(KeyCode.LeftShift, true);
-		GameHost.Hold(KeyCode.W, 1);
+		GameHost.Hold(new[] { KeyCode.W, KeyCode.LeftShift }, 1);
 		Assert.Equal(10.25f, control.motorPerformancePeak, 3);
 		Assert.True(Car.GetComponent<Boost>().boost <= 0);
-		Engine.SetKey(KeyCode.LeftShift, false);
 		Wait(0.1f);
 		Assert.Equal(5.275f, control.motorPerformancePeak, 3);
 	}
@@ -240,8 +238,8 @@ public class Jobs : Play
 	public void J15_RoundEndSwapsTheHudForStatsAndSendsThem()
 	{
 		StartRound();
-		var log = Output(() => Wait(11));
-		Assert.Contains("GA design event: Enemies Killed : >> 0", log);
+		var log = Output(() => Wait(13));
+		Assert.Single(log.Split('\n'), line => line.StartsWith("GA design event: Enemies Killed : >> 0"));
 		Assert.Contains("GA design event: Distace Travelled : >> 0", log);
 		Assert.False(Shown("HUD"));
 		Assert.True(Shown("PostGameStats"));
@@ -280,6 +278,9 @@ public class Jobs : Play
 		Assert.Equal(2, PlayerPrefs.GetInt("DaysPassed"));
 		Assert.Equal(Vector3.zero, Car.transform.position);
 		Assert.False(Car.GetComponent<Fuel>().enabled);
+		Click("Garage", "StartGame");
+		GameHost.Hold(KeyCode.W, 2);
+		Assert.True(Car.transform.position.z > 20);
 	}
 
 	[Fact]
@@ -324,6 +325,8 @@ public class Jobs : Play
 		Assert.True(Shown("Comic"));
 		Assert.False(Shown("PostGameStats"));
 		Assert.False(Car.GetComponent<CarControl>().readUserInput);
+		Wait(9);
+		Assert.True(Shown("PostGameStats"));
 	}
 
 	[Fact]
@@ -355,11 +358,12 @@ public class Jobs : Play
 	public void J21_SaveAndLoadAcrossARestart()
 	{
 		Wait(1);
-		Garage("PurchaseFuel", "ToggleRight", "BuyCar", "PurchaseTyres", "ToggleLeft", "StartGame");
-		Wait(10.5f);
+		Garage("PurchaseFuel", "ToggleRight", "BuyCar", "PurchaseTyres", "StartGame");
+		Wait(16);
 		Click("PostGameStats", "LoadGarage");
 		Restart();
 		Wait(1);
+		Assert.Equal("Medium", Car.name);
 		Assert.Contains("Cash: $002825", Screen);
 		Assert.True(Gameplay.I.allVehicleProperties[1].isUnlocked);
 		Assert.False(Gameplay.I.allVehicleProperties[2].isUnlocked);

@@ -84,11 +84,10 @@ public class Rules : Play
 	public void Sales_RefundHalfTheCost_AndNeedSomethingToSell()
 	{
 		Wait(1);
-		Click("Garage", "SellTyres");
-		Assert.Contains("Cash: $006037", Screen);
-		Garage("SellFuel", "SellFuel", "SellFuel");
+		Garage("SellTyres", "SellTyres", "SellTyres", "SellFuel", "SellFuel", "SellFuel");
 		Assert.Equal(0, Props.m_currentFuelUpgrades);
-		Assert.Contains("Cash: $006137", Screen);
+		Assert.Equal(0, Props.m_currentTyreUpgrades);
+		Assert.Contains("Cash: $006174", Screen);
 		Assert.Contains("FuelBar: 0.00", Screen);
 	}
 
@@ -101,8 +100,8 @@ public class Rules : Play
 		{
 			Restart();
 			Wait(1);
+			// Each run starts on the car the last one started: Basic, then Medium.
 			Click("Garage", "ToggleRight");
-			if (burn < 1) Click("Garage", "ToggleRight");
 			Click("Garage", "StartGame");
 			float start = Car.GetComponent<Fuel>().fuel;
 			Wait(2);
