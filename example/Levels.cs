@@ -237,6 +237,7 @@ public static class Levels
 		enemy.AddComponent<NavMeshAgent>().speed = speed;
 		enemy.AddComponent<Animation>();
 		enemy.AddComponent<CharacterController>().isTrigger = true;
+		enemy.AddComponent<Rigidbody>().isKinematic = true;
 		return enemy;
 	}
 

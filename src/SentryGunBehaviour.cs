@@ -105,7 +105,7 @@ public class SentryGunBehaviour : MonoBehaviour {
         ammo -= 10;
 		
 		firePosition.collider.gameObject.GetComponent<Health>().Cnt -= 200;
-		firePosition.collider.rigidbody.AddForce((firePosition.collider.gameObject.GetComponent<EnemyContainer>().ThisT.position - topBody.position).normalized * 2);
+		firePosition.collider.rigidbody.AddForce((firePosition.transform.position - topBody.position).normalized * 2);
 		}
 	}
 }

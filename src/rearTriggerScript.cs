@@ -6,7 +6,7 @@ public class rearTriggerScript : MonoBehaviour {
 		if (collision.tag == "Enemy") {
 			Debug.Log ("Trigger hit");
 			// The kill goes through OnNoHealth rather than through any damage step.
-			collision.GetComponent<EnemyContainer> ().health.OnNoHealth.Invoke ();
+			collision.GetComponent<Health> ().OnNoHealth.Invoke ();
 		}
 
 	}

@@ -221,12 +221,17 @@ public class Jobs : Play
 		Assert.True(gun.enabled);
 		Assert.Equal(30, gun.ammo);
 		var shots = new System.Collections.Generic.List<float>();
-		for (int i = 0; i < 300; i++)
+		var log = Output(() =>
 		{
-			int before = gun.ammo;
-			GameHost.Hold(KeyCode.W, 0);
-			if (gun.ammo < before) shots.Add(PerT.I.TimeSec);
-		}
+			for (int i = 0; i < 300; i++)
+			{
+				int before = gun.ammo;
+				GameHost.Hold(KeyCode.W, 0);
+				if (gun.ammo < before) shots.Add(PerT.I.TimeSec);
+			}
+		});
+		Assert.Contains("Target hit is: Crawler", log);
+		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(0, gun.ammo);
 		Assert.Equal(3, shots.Count);
 		Assert.True(shots[2] - shots[1] >= gun.fireRate);
@@ -311,7 +316,16 @@ public class Jobs : Play
 		Wait(0.1f);
 		Assert.Equal(EnemyContainer.States.RagdollDeath, behind.sm.ActiveStateEnum);
 		Assert.Equal(EnemyContainer.States.WaitForPlayerToGetClose, Gameplay.I.AllEnemies[0].sm.ActiveStateEnum);
-		Assert.NotNull(GameObject.Find("Crawler"));
+		var crawler = GameObject.Find("Crawler");
+		Assert.NotNull(crawler);
+
+		Click("Garage", "StartGame");
+		crawler.transform.position = Car.transform.position + new Vector3(0, 0, -6);
+		var log = Output(() => GameHost.Hold(KeyCode.S, 1));
+		Assert.Contains("Trigger hit", log);
+		Assert.DoesNotContain("Exception", log);
+		Assert.True(crawler == null);
+		Assert.NotNull(GameObject.Find("CrawlerRagdoll(Clone)"));
 	}
 
 	[Fact]
