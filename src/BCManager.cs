@@ -180,10 +180,11 @@ public class BCAdvanced : BC
 
     /// <summary>
     /// Stop() without an argument, as called by Begin when replacing a run and by SetAlpha, counts
-    /// as a failure and fires OnFail.
+    /// as a failure and fires OnFail. A run that has already ended fires nothing more.
     /// </summary>
     public override void Stop(bool completed = false)
     {
+        if (IE == null) return;
         if (completed)
         {
             if (OnComplete != null) OnComplete();

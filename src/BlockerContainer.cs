@@ -70,6 +70,8 @@ public class BlockerContainer : MonoBehaviour
 	
 	void OnDead()
 	{
+		// A second hit before the destroy takes effect spawns no second ragdoll.
+		if (dead) return;
 		// Set first so that Update and the repath loop stop acting on this zombie.
 		dead = true;			//Sets the zombie status to dead
 

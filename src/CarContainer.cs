@@ -91,12 +91,12 @@ public class CarContainer : GuiALRORIO<CarContainer>
 	public void Boost()
 	{
 		boost.OnUseBoost();
-		// Adds 5 per frame, capped at the Engine value plus 5; Transmission is not in this cap.
+		// Adds 5 per frame, capped at the engine-plus-transmission power plus 5.
 		carControl.motorPerformancePeak += 5f;
 
-		if (carControl.motorPerformancePeak >= PlayerPrefs.GetFloat("Engine"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5)
+		if (carControl.motorPerformancePeak >= PlayerPrefs.GetFloat("OverallEnginePower"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5)
 		{
-			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("Engine"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5;
+			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("OverallEnginePower"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5;
 		}
 	}
 

@@ -39,7 +39,7 @@ public class CheckPointScript : MonoBehaviour
 			this.transform.Rotate(0, 0, 90);
 		}
 		
-		if(this.transform.eulerAngles.z >= -80 && this.transform.eulerAngles.z <= -99)
+		if(this.transform.eulerAngles.z >= 261 && this.transform.eulerAngles.z <= 280)
 		{
 			this.transform.Rotate(0, 0, 90);
 		}

@@ -69,6 +69,8 @@ public class CrawlerContainer : MonoBehaviour
 	
 	void OnDead()
 	{
+		// A second hit before the destroy takes effect spawns no second ragdoll.
+		if (dead) return;
 		// Set first so that Update and the repath loop stop acting on this crawler.
 		dead = true;			//Sets the zombie status to dead
 

@@ -40,16 +40,16 @@ public class Gameplay : ALRORIOSingleton<Gameplay>
     }
 
     /// <summary>
-    /// Any assignment adds exactly one to both the total and the per-round count, whatever value is
-    /// assigned, so "EnemiesKilled++" and "EnemiesKilled = 0" each count one kill.
+    /// An assignment sets the total and moves the per-round count by the same amount, so
+    /// "EnemiesKilled++" counts one kill in both.
     /// </summary>
     public int EnemiesKilled
     {
         get { return _EnemiesKilled; }
         set
         {
-            _EnemiesKilled = _EnemiesKilled + 1;
-            _EnemiesKilledThisRound = _EnemiesKilledThisRound + 1;
+            _EnemiesKilledThisRound = _EnemiesKilledThisRound + value - _EnemiesKilled;
+            _EnemiesKilled = value;
         }
     }
 

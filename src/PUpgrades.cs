@@ -150,8 +150,8 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 		// Players currency is set as text on the screen
 		currencyText.text = availableCurrency.ToString("$000000");
 		
-		// If the player has not bought the sentry gun then it is shown as only their weapon
-		if(!weaponBought)
+		// If the current car has no sentry gun then it is shown as only their weapon
+		if(!Gameplay.I.CurrentCarProperties.weapon.activeSelf)
 		{
 			Gameplay.I.buyWeapon.SetActive(true);
 			Gameplay.I.costOfWeaponText.SetActive(true);
@@ -165,10 +165,16 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	}
 	
 	/// <summary>
-	/// Deducts the vehicle price, hides the buy controls, marks the car unlocked and saves.
+	/// Deducts the vehicle price, hides the buy controls, marks the car unlocked and saves. A car
+	/// that is already unlocked, or costs more than the cash, is not bought.
 	/// </summary>
 	private void BuyCar()
 	{
+		if (Gameplay.I.CurrentCarProperties.isUnlocked || availableCurrency < Gameplay.I.CurrentCarProperties.m_costOfVehicle)
+		{
+			Debug.Log("Sorry but you cannot purchase this car");
+			return;
+		}
 		availableCurrency -= Gameplay.I.CurrentCarProperties.m_costOfVehicle;
 		Gameplay.I.buyButton.SetActive(false);
 		Gameplay.I.costOfVehicleText.SetActive(false);
@@ -178,10 +184,10 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	private void PurchaseFuel()
 	{	
-		// A purchase needs three things: room below the car's max count, enough cash at the cached
+		// A purchase needs three things: room below the car's max count, enough cash at the car's
 		// cost, and an unlocked car. Otherwise only a log line is written.
 		if(Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades < Gameplay.I.CurrentCarProperties.m_maxFuelUpgrades 
-			&& availableCurrency >= m_costOfFuel
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.costOfFuel
 			&& Gameplay.I.CurrentCarProperties.isUnlocked == true)
 		{
 			purchasedUpgrades++;
@@ -207,7 +213,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseEngine()
 	{	
 		if(Gameplay.I.CurrentCarProperties.m_currentEngineUpgrades < Gameplay.I.CurrentCarProperties.m_maxEngineUpgrades
-			&& availableCurrency >= m_costOfEngine
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.costOfEngine
 			&& Gameplay.I.CurrentCarProperties.isUnlocked)
 		{
 			purchasedUpgrades++;
@@ -242,7 +248,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseTransmission()
 	{	
 		if(Gameplay.I.CurrentCarProperties.m_currentTransmissionUpgrades < Gameplay.I.CurrentCarProperties.m_maxTransmissionUpgrades 
-			&& availableCurrency >= m_costOfTransmission
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.costOfTransmission
 			&& Gameplay.I.CurrentCarProperties.isUnlocked)
 		{
 			purchasedUpgrades++;
@@ -267,14 +273,14 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseTyres()
 	{	
 		if(Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades < Gameplay.I.CurrentCarProperties.m_maxTyreUpgrades 
-			&& availableCurrency >= m_costOfTyres
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.costOfTyres
 			&& Gameplay.I.CurrentCarProperties.isUnlocked)
 		{
 			purchasedUpgrades++;
 			Debug.Log("You have upgraded your transmission");
 			// Tyres rise 25 per upgrade, so an upgrade count of n corresponds to 25 × n tyres.
 			Gameplay.I.CurrentCarProperties.m_currentTyres += 25f;	
-			m_currentTyresUpgrades += 25;
+			m_currentTyres += 25f;
 			Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades++;
 			Debug.Log("Transmission Uogrades used" + m_currentTyresUpgrades);
 			availableCurrency -= Gameplay.I.CurrentCarProperties.costOfTyres;
@@ -292,7 +298,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseBoost()
 	{	
 		if(Gameplay.I.CurrentCarProperties.m_currentBoostUpgrades < Gameplay.I.CurrentCarProperties.m_maxBoostUpgrades 
-			&& availableCurrency >= m_costOfBoost
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.costOfBoost
 			&& Gameplay.I.CurrentCarProperties.isUnlocked)
 		{
 			purchasedUpgrades++;
@@ -316,7 +322,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseWeapon()
 	{
 		if(Gameplay.I.CurrentCarProperties.m_currentWeaponUpgrades < Gameplay.I.CurrentCarProperties.m_maxWeaponUpgrades 
-			&& availableCurrency >= m_costOfWeapon
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.m_costOfWeapon
 			&& Gameplay.I.CurrentCarProperties.isUnlocked)
 		{
 			purchasedUpgrades++;
@@ -328,8 +334,8 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			Gameplay.I.buyWeapon.SetActive(false);
 			Gameplay.I.costOfWeaponText.SetActive(false);
 			weaponBought = true;
-			// weaponBought is one global PlayerPrefs flag, not per car, and it controls the buy
-			// button shown in Start.
+			// weaponBought is one global PlayerPrefs flag, not per car; Start shows the buy button
+			// by the current car's weapon.
 			PlayerPrefs.SetInt("weaponBought", weaponBought ? 1 : 0);
 			SaveAndLoad.I.SaveGame();
 			return;
@@ -339,7 +345,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	private void PurchaseAmmo()
 	{
 		if(Gameplay.I.CurrentCarProperties.m_currentAmmoUpgrades < Gameplay.I.CurrentCarProperties.m_maxAmmoUpgrades 
-			&& availableCurrency >= m_costOfAmmo
+			&& availableCurrency >= Gameplay.I.CurrentCarProperties.m_costOfAmmo
 			&& Gameplay.I.CurrentCarProperties.isUnlocked
 			&& Gameplay.I.CurrentCarProperties.m_currentWeaponUpgrades == 1)
 		{
@@ -357,16 +363,16 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	private void SellFuel()
 	{	
-		// Selling needs at least one upgrade and refunds half of the cached cost.
+		// Selling needs at least one upgrade and refunds half of the car's cost.
 		if(Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades > 0 )
 		{
 			Debug.Log("You have sold a fuel upgrade");
 			Gameplay.I.CurrentCarProperties.m_currentFuel -= 10.0f;
 			Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades--;
 			Debug.Log("fuel upgrades used" + m_currentFuelUpgrades);
-			// m_costOfFuel / 2 is integer division before being added to the float, so a cost of
+			// costOfFuel / 2 is integer division before being added to the float, so a cost of
 			// 75 refunds 37.
-			availableCurrency += (m_costOfFuel/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.costOfFuel/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			fuelBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades/(float)m_maxFuelUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -384,10 +390,11 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 		{
 			Debug.Log("You have sold an engine upgrade");
 			Gameplay.I.CurrentCarProperties.m_currentEngine -= 0.25f;
+			m_currentEngine -= 0.25f;
 			Gameplay.I.CurrentCarProperties.m_currentEngineUpgrades--;
 			Debug.Log("Engine upgrades used" + m_currentEngineUpgrades);
 			
-			availableCurrency += (m_costOfEngine/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.costOfEngine/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			engineBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentEngineUpgrades/(float)m_maxEngineUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -404,7 +411,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			Gameplay.I.CurrentCarProperties.m_currentTransmissionUpgrades--;
 			Debug.Log("Transmission upgrades used" + m_maxTransmissionUpgrades);
 			
-			availableCurrency += (m_costOfTransmission/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.costOfTransmission/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			transmissionBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentTransmissionUpgrades/(float)m_maxTransmissionUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -421,7 +428,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			Gameplay.I.CurrentCarProperties.m_currentBoostUpgrades--;
 			Debug.Log("Boost upgrades used" + m_currentBoost);
 			
-			availableCurrency += (m_costOfBoost/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.costOfBoost/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			boostBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentBoostUpgrades/(float)m_maxBoostUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -439,7 +446,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades--;
 			Debug.Log("Tyre upgrades used" + m_currentTyresUpgrades);
 			
-			availableCurrency += (m_costOfTyres/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.costOfTyres/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			tyresBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades/(float)m_maxTyreUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -456,7 +463,7 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 			Gameplay.I.CurrentCarProperties.m_currentAmmoUpgrades--;
 			Debug.Log("Tyre upgrades used" + m_currentAmmoUpgrades);
 			
-			availableCurrency += (m_costOfAmmo/2);
+			availableCurrency += (Gameplay.I.CurrentCarProperties.m_costOfAmmo/2);
 			currencyText.text = availableCurrency.ToString("$000000");
 			ammoBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentAmmoUpgrades/(float)m_maxAmmoUpgrades;
 			SaveAndLoad.I.SaveGame();
@@ -579,12 +586,12 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 public void updateGUIInfo()
 {	 
 	// GUI Sliders
-	fuelBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades/(float)m_maxFuelUpgrades;
-	engineBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentEngineUpgrades/(float)m_maxEngineUpgrades; 
-	tyresBar.sliderValue =(float) Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades/(float)m_maxTyreUpgrades;
-	transmissionBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentTransmissionUpgrades/(float)m_maxTransmissionUpgrades; 
-	boostBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentBoostUpgrades/(float)m_maxBoostUpgrades;
-	ammoBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentAmmoUpgrades/(float)m_maxAmmoUpgrades;
+	fuelBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentFuelUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxFuelUpgrades;
+	engineBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentEngineUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxEngineUpgrades; 
+	tyresBar.sliderValue =(float) Gameplay.I.CurrentCarProperties.m_currentTyreUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxTyreUpgrades;
+	transmissionBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentTransmissionUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxTransmissionUpgrades; 
+	boostBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentBoostUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxBoostUpgrades;
+	ammoBar.sliderValue = (float)Gameplay.I.CurrentCarProperties.m_currentAmmoUpgrades/(float)Gameplay.I.CurrentCarProperties.m_maxAmmoUpgrades;
 	
 	currencyText.text = availableCurrency.ToString("$000000");
 }

@@ -50,6 +50,12 @@ public class PanelTween : MonoBehaviour
 
     public void FadePanelToAlpha(float targetAlpha, float time = 0.7f)
     {
+        if (Time.timeScale == 0)
+        {
+            SetAlpha(targetAlpha);
+            return;
+        }
+
         // Turns the duration into a rate per second: 0.7 s gives about 1.43 alpha per second.
         time = 1 / time;
         BCManager.Begin(ref bcFade, BC.CR_DoWhileCond<WaitForEndOfFrame>(

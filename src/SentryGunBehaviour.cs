@@ -88,9 +88,9 @@ public class SentryGunBehaviour : MonoBehaviour {
 		
 		
 		
-        // The ray follows the turret's forward after LookAt. Ammo (10 per shot) and damage (200)
-        // are applied only when it hits something.
-        if (Physics.Raycast(transform.position, transform.forward, out hit))
+        // The ray follows the turret top's forward after LookAt. Ammo (10 per shot) is spent when
+        // it hits something, and damage (200) only when that is the target.
+        if (Physics.Raycast(topBody.position, topBody.forward, out hit))
         {
 		if(audioSource == null){
 			audioSource = GetComponent<AudioSource>();
@@ -104,8 +104,11 @@ public class SentryGunBehaviour : MonoBehaviour {
 		
         ammo -= 10;
 		
+		if (hit.collider == firePosition)
+		{
 		firePosition.collider.gameObject.GetComponent<Health>().Cnt -= 200;
 		firePosition.collider.rigidbody.AddForce((firePosition.transform.position - topBody.position).normalized * 2);
+		}
 		}
 	}
 }

@@ -132,7 +132,7 @@ public class Jobs : Play
 		Assert.Equal(1, Car.GetComponent<CarContainer>().currentWeaponUpgrades);
 
 		GameHost.Hold(new[] { KeyCode.W, KeyCode.LeftShift }, 1);
-		Assert.Equal(10.25f, control.motorPerformancePeak, 3);
+		Assert.Equal(10.275f, control.motorPerformancePeak, 3);
 		Assert.True(Car.GetComponent<Boost>().boost <= 0);
 		Wait(0.1f);
 		Assert.Equal(5.275f, control.motorPerformancePeak, 3);
@@ -218,6 +218,9 @@ public class Jobs : Play
 		Wait(1);
 		Garage("PurchaseWeapon", "PurchaseAmmo", "PurchaseAmmo", "PurchaseAmmo", "StartGame");
 		var gun = Car.GetComponentInChildren<SentryGunBehaviour>();
+		gun.topBody = new GameObject("TurretTop").transform;
+		gun.topBody.parent = gun.transform;
+		gun.topBody.position = gun.transform.position;
 		Assert.True(gun.enabled);
 		Assert.Equal(30, gun.ammo);
 		var shots = new System.Collections.Generic.List<float>();
@@ -441,9 +444,10 @@ public class Jobs : Play
 		Assert.Equal(30, steps);
 		Assert.Equal(1, completed);
 		BCManager.Begin(ref bca, BC.CR_DoWhileCond<WaitForEndOfFrame>(() => steps++, () => true), BCManager.I, () => completed++, () => failed++);
-		Assert.Equal(1, failed);
+		Assert.Equal(0, failed);
 		bca.Stop();
-		Assert.Equal(2, failed);
+		bca.Stop();
+		Assert.Equal(1, failed);
 		Assert.Equal(1, completed);
 	}
 

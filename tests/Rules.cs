@@ -62,6 +62,8 @@ public class Rules : Play
 		Assert.Equal(1, garage.Alpha);
 		garage.FadePanelOut();
 		Assert.False(garage.IsVisible);
+		garage.FadePanelToAlpha(0.5f);
+		Assert.Equal(0.5f, garage.Alpha);
 	}
 
 	[Fact]
@@ -75,9 +77,13 @@ public class Rules : Play
 		Assert.Contains("Cash: $005200", Screen);
 		Garage("ToggleRight", "PurchaseFuel");
 		Assert.Equal(2, Props.m_currentFuelUpgrades);
-		Garage("BuyCar", "ToggleRight", "BuyCar", "PurchaseEngine");
+		Garage("BuyCar", "ToggleRight", "BuyCar");
+		Assert.False(Props.isUnlocked);
+		Click("Garage", "ToggleLeft");
+		Props.costOfEngine = 2500;
+		Click("Garage", "PurchaseEngine");
 		Assert.Equal(2, Props.m_currentEngineUpgrades);
-		Assert.Equal(-2800, PUpgrades.availableCurrency);
+		Assert.Equal(2200, PUpgrades.availableCurrency);
 	}
 
 	[Fact]
@@ -89,6 +95,10 @@ public class Rules : Play
 		Assert.Equal(0, Props.m_currentTyreUpgrades);
 		Assert.Contains("Cash: $006174", Screen);
 		Assert.Contains("FuelBar: 0.00", Screen);
+		Garage("ToggleRight", "BuyCar");
+		Props.costOfTyres = 200;
+		Click("Garage", "SellTyres");
+		Assert.Equal(6174 - 3000 + 100, PUpgrades.availableCurrency);
 	}
 
 	[Fact]
