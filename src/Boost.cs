@@ -8,7 +8,7 @@ public class Boost : MonoBehaviour
 	
 	public void OnEnable()
 	{
-		boost = PlayerPrefs.GetFloat("Boost"+ ALRORIOSingleton<Gameplay>.I.CarIndex);
+		boost = PlayerPrefs.GetFloat("Boost"+ Gameplay.I.CarIndex);
 
 	}
 

@@ -24,7 +24,7 @@ public class CarContainer : GuiALRORIO<CarContainer>
 	public static float globalBoost;
 	public static float globalAmmo;
 	public bool canBoost;
-	public CarContainer.CarTypes carType;
+	public CarTypes carType;
 	private Vector3 _startPosition;
 	private Quaternion _startRotation;
 	public Transform cameraTarget;
@@ -41,25 +41,25 @@ public class CarContainer : GuiALRORIO<CarContainer>
 	{
 		// Peak power is engine plus transmission upgrades, saved as OverallEnginePower for the
 		// no-boost path to restore.
-		carControl.motorPerformancePeak = PlayerPrefs.GetFloat("Engine" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		carControl.motorPerformancePeak += PlayerPrefs.GetFloat("Transmission" + ALRORIOSingleton<Gameplay>.I.CarIndex);
-		PlayerPrefs.SetFloat("OverallEnginePower" + ALRORIOSingleton<Gameplay>.I.CarIndex, ALRORIOSingleton<Gameplay>.I.CurrentCar.GetComponent<CarControl>().motorPerformancePeak);
-		carControl.SidewaysWheelFriction.grip = PlayerPrefs.GetFloat("Tyres" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		carControl.motorPerformancePeak = PlayerPrefs.GetFloat("Engine" + Gameplay.I.CarIndex);
+		carControl.motorPerformancePeak += PlayerPrefs.GetFloat("Transmission" + Gameplay.I.CarIndex);
+		PlayerPrefs.SetFloat("OverallEnginePower" + Gameplay.I.CarIndex, Gameplay.I.CurrentCar.GetComponent<CarControl>().motorPerformancePeak);
+		carControl.SidewaysWheelFriction.grip = PlayerPrefs.GetFloat("Tyres" + Gameplay.I.CarIndex);
 		// Grip of 399 or less, including 0 from a missing key, becomes 400.
 		if (carControl.SidewaysWheelFriction.grip <= 399f)
 		{
 			carControl.SidewaysWheelFriction.grip = 400f;
 		}
-		currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponPUpgrades.I" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+		currentWeaponUpgrades = PlayerPrefs.GetInt("CurrentWeaponPUpgrades.I" + Gameplay.I.CarIndex);
 	}
 
 	private void Update()
 	{
-		CarContainer.globalFuel = fuel.fuel;
-		CarContainer.globalBoost = boost.boost;
-		CarContainer.globalAmmo = ammocheck.ammo;
+		globalFuel = fuel.fuel;
+		globalBoost = boost.boost;
+		globalAmmo = ammocheck.ammo;
 
-		if (ALRORIOSingleton<Gameplay>.I.CurrentCar.GetComponent<Boost>().boost > 0f)
+		if (Gameplay.I.CurrentCar.GetComponent<Boost>().boost > 0f)
 		{
 			canBoost = true;
 		}
@@ -84,7 +84,7 @@ public class CarContainer : GuiALRORIO<CarContainer>
 		else 
 		{
 			// Releasing Shift restores the saved engine-plus-transmission power.
-			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("OverallEnginePower" + ALRORIOSingleton<Gameplay>.I.CarIndex);
+			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("OverallEnginePower" + Gameplay.I.CarIndex);
 		}
 	}
 	
@@ -94,9 +94,9 @@ public class CarContainer : GuiALRORIO<CarContainer>
 		// Adds 5 per frame, capped at the engine-plus-transmission power plus 5.
 		carControl.motorPerformancePeak += 5f;
 
-		if (carControl.motorPerformancePeak >= PlayerPrefs.GetFloat("OverallEnginePower"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5)
+		if (carControl.motorPerformancePeak >= PlayerPrefs.GetFloat("OverallEnginePower"+ Gameplay.I.CarIndex) + 5)
 		{
-			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("OverallEnginePower"+ ALRORIOSingleton<Gameplay>.I.CarIndex) + 5;
+			carControl.motorPerformancePeak = PlayerPrefs.GetFloat("OverallEnginePower"+ Gameplay.I.CarIndex) + 5;
 		}
 	}
 
@@ -145,7 +145,7 @@ public class CarContainer : GuiALRORIO<CarContainer>
 	public void MoveBackToStart()
 	{
 		// Moves the current car, which need not be this object.
-		ALRORIOSingleton<Gameplay>.I.CurrentCar.transform.position = _startPosition;
-		ALRORIOSingleton<Gameplay>.I.CurrentCar.transform.rotation = _startRotation;
+		Gameplay.I.CurrentCar.transform.position = _startPosition;
+		Gameplay.I.CurrentCar.transform.rotation = _startRotation;
 	}
 }

@@ -64,11 +64,11 @@ public class CarProperties : MonoBehaviour
 	public void OnEnable()
 	{
 		//Failsafe if the player is not active
-		if(ALRORIOSingleton<Gameplay>.I == null)
+		if(Gameplay.I == null)
 			return;
 
 		// Each car reads the saves kept under its own place in Gameplay's list of vehicles
-		int carIndex = System.Array.IndexOf(ALRORIOSingleton<Gameplay>.I.allVehicles, gameObject);
+		int carIndex = System.Array.IndexOf(Gameplay.I.allVehicles, gameObject);
 
 		//If any of the player saves are stored save them, but only if the float and int values are different to 0
 		if(PlayerPrefs.GetFloat("Fuel" + carIndex) == 0)

@@ -8,7 +8,7 @@ public class CheckPointScriptAdd : MonoBehaviour
 	{
 		// Cached only when enabled. A car swapped in later is not picked up until this checkpoint
 		// is re-enabled.
-		myCurrentPlayer = (CheckPointScript)ALRORIOSingleton<Gameplay>.I.CurrentCar.GetComponent<CheckPointScript>();
+		myCurrentPlayer = Gameplay.I.CurrentCar.GetComponent<CheckPointScript>();
 	}
 	
 	//Check point script code, attached to each checkpoint (just cubes atm) to check if the cube entered was a player

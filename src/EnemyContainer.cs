@@ -72,7 +72,7 @@ public class EnemyContainer : MonoBehaviour
 	private void Start()
 	{
 		
-		ALRORIOSingleton<Gameplay>.I.AllEnemies.Add (this);
+		Gameplay.I.AllEnemies.Add (this);
 		
 		animation["attack1"].wrapMode = WrapMode.Loop;
 
@@ -117,7 +117,7 @@ public class EnemyContainer : MonoBehaviour
 
 	private void UpdateDistance()
 	{
-		distanceFromTarget = Vector3.Distance(ThisT.position, ALRORIOSingleton<Gameplay>.I.CurrentCarT.position);
+		distanceFromTarget = Vector3.Distance(ThisT.position, Gameplay.I.CurrentCarT.position);
 	}
 
 	private void Run_Update()
@@ -250,7 +250,7 @@ public class EnemyContainer : MonoBehaviour
 			// Skipped once the agent is disabled at death.
 			if (Navmesh.enabled)
 			{
-				Navmesh.SetDestination(ALRORIOSingleton<Gameplay>.I.CurrentCarT.position);
+				Navmesh.SetDestination(Gameplay.I.CurrentCarT.position);
 			}
 		}
 	}
@@ -264,7 +264,7 @@ public class EnemyContainer : MonoBehaviour
 	private void OnCollisionEnter(Collision collision)
 	{	
 		// No damage while the post-game panel's alpha is exactly 1.
-		if (collision.gameObject.tag == "Player" && ALRORIOSingleton<PPostGameStats>.I.PT.Alpha != 1f)
+		if (collision.gameObject.tag == "Player" && PPostGameStats.I.PT.Alpha != 1f)
 		{
 			// Damage is impact speed × 2: a hit at 30 deals 60 and, being above 28, also gives 10
 			// bonus points.
@@ -272,8 +272,8 @@ public class EnemyContainer : MonoBehaviour
 			
 			if (collision.relativeVelocity.magnitude > 28)
 			{
-				ALRORIOSingleton<PHitscreenNotifications>.I.PT.FadePanelIn(0.7f);
-				ALRORIOSingleton<PHitscreenNotifications>.I.ShowHitNotification();
+				PHitscreenNotifications.I.PT.FadePanelIn(0.7f);
+				PHitscreenNotifications.I.ShowHitNotification();
 				bonusPoints += 10;				
 			}
 			health.Cnt -= damage * DAMAGE_MULTIPLIER;
@@ -283,12 +283,12 @@ public class EnemyContainer : MonoBehaviour
 	private void OnTriggerEnter(Collider collision)
 	{
 		// Needs a forward speed of 6 or more; the flat 40 damage kills a 20-health enemy at once.
-		if (collision.gameObject.tag == "Player" && !(ALRORIOSingleton<PPostGameStats>.I.PT.Alpha == 1f) && ALRORIOSingleton<Gameplay>.I.CurrentCar.GetComponent<CarControl>().forwardSpeed >= 6)
+		if (collision.gameObject.tag == "Player" && !(PPostGameStats.I.PT.Alpha == 1f) && Gameplay.I.CurrentCar.GetComponent<CarControl>().forwardSpeed >= 6)
 		{
 			Debug.Log("Name hit the trigger is " + collision.gameObject.name);
 			
-			ALRORIOSingleton<PHitscreenNotifications>.I.PT.FadePanelIn(0.7f);
-			ALRORIOSingleton<PHitscreenNotifications>.I.ShowHitNotification();
+			PHitscreenNotifications.I.PT.FadePanelIn(0.7f);
+			PHitscreenNotifications.I.ShowHitNotification();
 			bonusPoints += 10;	
 			health.Cnt -= 40;
 		}

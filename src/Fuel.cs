@@ -16,16 +16,16 @@ public class Fuel : MonoBehaviour
 	public void OnEnable()
 	{
 		roundEnded = false;
-		fuel = PlayerPrefs.GetFloat("Fuel"+ ALRORIOSingleton<Gameplay>.I.CarIndex);
-		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Basic)
+		fuel = PlayerPrefs.GetFloat("Fuel"+ Gameplay.I.CarIndex);
+		if (Gameplay.I.CurrentCarContainer.carType == CarContainer.CarTypes.Basic)
 		{
 			multiplyer = 20;
 		}
-		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Medium)
+		if (Gameplay.I.CurrentCarContainer.carType == CarContainer.CarTypes.Medium)
 		{
 			multiplyer = 13;
 		}
-		if (ALRORIOSingleton<Gameplay>.I.CurrentCarContainer.carType == CarContainer.CarTypes.Advanced)
+		if (Gameplay.I.CurrentCarContainer.carType == CarContainer.CarTypes.Advanced)
 		{
 			multiplyer = 7;
 		}
@@ -43,7 +43,7 @@ public class Fuel : MonoBehaviour
 		{
 			// The round ends once a tank; OnEnable refills it for the next round.
 			roundEnded = true;
-			ALRORIOSingleton<Gameplay>.I.EndRound();
+			Gameplay.I.EndRound();
 		}
 	}
 }

@@ -8,11 +8,11 @@ public class finishCode : MonoBehaviour {
 	void OnTriggerEnter(Collider collision){
 		if (collision.tag=="Player")
 		{
-			ALRORIOSingleton<Gameplay>.I.EndRound ();
+			Gameplay.I.EndRound ();
 			finishedGame=true;
-			ALRORIOSingleton<PPostGameStats>.I.PT.FadePanelOut(0.7f);
-			ALRORIOSingleton<PComic>.I.PT.FadePanelIn(0.7f);
-			ALRORIOSingleton<PComic>.I.finishGameStrip();
+			PPostGameStats.I.PT.FadePanelOut(0.7f);
+			PComic.I.PT.FadePanelIn(0.7f);
+			PComic.I.finishGameStrip();
 		}
 	}
 }
