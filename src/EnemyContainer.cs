@@ -186,7 +186,7 @@ public class EnemyContainer : MonoBehaviour
 		
 		gameObject.AddComponent<FixedJoint>();
 		
-		GameObject bloodSplatObject = (GameObject)Instantiate(bloodSplatter, transform.position, transform.rotation);
+		Instantiate(bloodSplatter, transform.position, transform.rotation);
 		
 		foreach (Collider col in colliders)
 		{

@@ -10,12 +10,7 @@ public class Loader : MonoBehaviour
 	{
 		this.percentage = Application.GetStreamProgressForLevel("Gameplay") * 100f;
 		// Rounded only for the label; the check for 100 below uses the raw value.
-		float d = Mathf.RoundToInt(this.percentage);
-		this.label.text = string.Concat(new object[]
-		{
-			d,
-			"%"
-		});
+		this.label.text = Mathf.RoundToInt(this.percentage) + "%";
 		this.progressBar.sliderValue = Application.GetStreamProgressForLevel("Gameplay");
 		if (this.percentage == 100f)
 		{

@@ -82,7 +82,7 @@ public class PPostGameStats : GuiALRORIO<PPostGameStats>
 			// Bars fill against fixed targets: 2548 m and 150 kills read as full, so 1274 m shows
 			// as 0.5.
 			distanceTravelledBar.sliderValue = Distance.distance/2548;
-			enemiesKilledBar.sliderValue = (float)zombiesKilled/150;
+			enemiesKilledBar.sliderValue = zombiesKilled/150;
 		}
 			
 	}

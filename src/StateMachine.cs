@@ -59,7 +59,7 @@ public class StateMachine<T>
             ActiveState.onEnter();
         }
 
-        OnUpdate = ActiveState.onUpdate != null ? ActiveState.onUpdate : null;
+        OnUpdate = ActiveState.onUpdate;
     }
 }
 
