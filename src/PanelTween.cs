@@ -48,7 +48,7 @@ public class PanelTween : MonoBehaviour
         panel.alpha = alpha;
     }
 
-    public void FadePanelToAlpha(float targetAlpha, float time = 0.7f)
+    public void FadePanelToAlpha(float targetAlpha, float time = TRANSITION_SPEED)
     {
         if (Time.timeScale == 0)
         {
@@ -83,7 +83,7 @@ public class PanelTween : MonoBehaviour
             }), this, name: "FadeToAlpha: " + targetAlpha);
     }
 
-    public void FadePanelIn(float time = 0.7f)
+    public void FadePanelIn(float time = TRANSITION_SPEED)
     {
         // At timeScale 0, deltaTime is 0 and the fade would never advance, so the panel is snapped
         // to the final alpha instead.
@@ -107,7 +107,7 @@ public class PanelTween : MonoBehaviour
         }), this, name: "FadeIn");
     }
 
-    public void FadePanelOut(float time = 0.7f)
+    public void FadePanelOut(float time = TRANSITION_SPEED)
     {
         if (Time.timeScale == 0)
         {
