@@ -22,7 +22,7 @@ public class EnemyContainer : MonoBehaviour
 		RagdollDeath
 	}
 
-	private const float DISTANCE_TO_ATTACK = 100f;
+	private const float CHASE_DISTANCE = 100f;
 	private const float DAMAGE_MULTIPLIER = 2f;
 	private const float ATTACK_DISTANCE = 4f;
 	public NavMeshAgent Navmesh;
@@ -90,7 +90,7 @@ public class EnemyContainer : MonoBehaviour
 	private void Deactivated_Enter()
 	{}
 
-	private void Deactiated_Exit()
+	private void Deactivated_Exit()
 	{}
 
 	private void Idle_Enter()
@@ -107,7 +107,7 @@ public class EnemyContainer : MonoBehaviour
 			yield return new WaitForSeconds(1);
 
 			 UpdateDistance();
-			if (distanceFromTarget < DISTANCE_TO_ATTACK)
+			if (distanceFromTarget < CHASE_DISTANCE)
 			{
 				sm.SetState(States.RunTowardsPlayer);
 				break;

@@ -48,9 +48,9 @@ public class SentryGunBehaviour : MonoBehaviour {
            return;
 		 }
 		 
-		 var firePosition = GetEnemy();		 
+		 var target = GetEnemy();		 
 		 	 
-		 if(firePosition == null){
+		 if(target == null){
 		 return;
 		 }
 		 
@@ -60,9 +60,9 @@ public class SentryGunBehaviour : MonoBehaviour {
 			if(topBody == null){
 				topBody = transform;
 				}
-			topBody.LookAt(firePosition.gameObject.transform.position);
-			Debug.Log("Target hit is: " + firePosition.name);
-            Fire(firePosition);
+			topBody.LookAt(target.gameObject.transform.position);
+			Debug.Log("Target hit is: " + target.name);
+            Fire(target);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ public class SentryGunBehaviour : MonoBehaviour {
 	}
 
 	
-    public void Fire(Collider firePosition)
+    public void Fire(Collider target)
     {
         nextFire = PerT.I.TimeSec + fireRate;
 		
@@ -104,10 +104,10 @@ public class SentryGunBehaviour : MonoBehaviour {
 		
         ammo -= 10;
 		
-		if (hit.collider == firePosition)
+		if (hit.collider == target)
 		{
-		firePosition.collider.gameObject.GetComponent<Health>().Cnt -= 200;
-		firePosition.collider.rigidbody.AddForce((firePosition.transform.position - topBody.position).normalized * 2);
+		target.collider.gameObject.GetComponent<Health>().Cnt -= 200;
+		target.collider.rigidbody.AddForce((target.transform.position - topBody.position).normalized * 2);
 		}
 		}
 	}
