@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/DESIGN.md, played through the example's host.</summary>
+/// <summary>One test a job of the game, played through the example's host.</summary>
 public class Jobs : Play
 {
 	[Fact]
-	public void J01_PreloaderLoadsGameplayAndOpensThePortal()
+	public void PreloaderLoadsGameplayAndOpensThePortal()
 	{
 		Restart("Preloader");
 		Assert.Equal("Preloader", Engine.LoadedLevel);
@@ -16,7 +16,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J02_BundleDownloadsThenLoadsItsLevel_EvenAfterAFailure()
+	public void BundleDownloadsThenLoadsItsLevel_EvenAfterAFailure()
 	{
 		var file = Path.GetTempFileName();
 		File.WriteAllBytes(file, new byte[100000]);
@@ -31,7 +31,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J03_GarageBrowsesCarsBothWays()
+	public void GarageBrowsesCarsBothWays()
 	{
 		Wait(1);
 		Assert.DoesNotContain("BuyCar", Screen);
@@ -53,7 +53,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J04_BuysALockedCar()
+	public void BuysALockedCar()
 	{
 		Wait(1);
 		Garage("ToggleRight", "BuyCar");
@@ -64,7 +64,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J05_BuysAndSellsUpgrades()
+	public void BuysAndSellsUpgrades()
 	{
 		Wait(1);
 		Garage("PurchaseFuel", "PurchaseEngine", "PurchaseTransmission", "PurchaseTyres", "PurchaseBoost", "PurchaseWeapon", "PurchaseAmmo");
@@ -93,7 +93,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J06_StartingCashIsGivenOncePerSave()
+	public void StartingCashIsGivenOncePerSave()
 	{
 		Wait(1);
 		Assert.Contains("Cash: $006000", Screen);
@@ -104,7 +104,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J07_StartsARoundWithAnUnlockedCarOnly()
+	public void StartsARoundWithAnUnlockedCarOnly()
 	{
 		Wait(1);
 		Garage("ToggleRight", "StartGame");
@@ -121,7 +121,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J08_DrivesWithTheSavedPowerGripBoostAndWeapon()
+	public void DrivesWithTheSavedPowerGripBoostAndWeapon()
 	{
 		Wait(1);
 		Garage("PurchaseEngine", "PurchaseTransmission", "PurchaseTyres", "PurchaseBoost", "PurchaseWeapon", "StartGame");
@@ -139,7 +139,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J09_FuelBurnsAndEndsTheRound()
+	public void FuelBurnsAndEndsTheRound()
 	{
 		StartRound();
 		Wait(2);
@@ -150,7 +150,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J10_DistanceFromTheStartMarker()
+	public void DistanceFromTheStartMarker()
 	{
 		StartRound();
 		GameHost.Hold(KeyCode.W, 2);
@@ -159,7 +159,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J11_ZombiesAreRunDownAndChase()
+	public void ZombiesAreRunDownAndChase()
 	{
 		StartRound();
 		GameHost.Hold(KeyCode.W, 4.8f);
@@ -176,7 +176,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J12_CrawlerAndBlockerChaseAttackAndDie()
+	public void CrawlerAndBlockerChaseAttackAndDie()
 	{
 		var spare = (GameObject)Object.Instantiate(GameObject.Find("Bullet"), Vector3.zero, Quaternion.identity);
 		spare.SetActive(false);
@@ -202,7 +202,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J13_SpawnWavesCreateZombies()
+	public void SpawnWavesCreateZombies()
 	{
 		StartRound();
 		GameHost.Hold(KeyCode.W, 5);
@@ -213,7 +213,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J14_SentryGunShootsEnemiesInRangeWhileAmmoLasts()
+	public void SentryGunShootsEnemiesInRangeWhileAmmoLasts()
 	{
 		Wait(1);
 		Garage("PurchaseWeapon", "PurchaseAmmo", "PurchaseAmmo", "PurchaseAmmo", "StartGame");
@@ -243,7 +243,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J15_RoundEndSwapsTheHudForStatsAndSendsThem()
+	public void RoundEndSwapsTheHudForStatsAndSendsThem()
 	{
 		StartRound();
 		var log = Output(() => Wait(13));
@@ -255,7 +255,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J16_PostGameStatsThenRetryOrNextDay()
+	public void PostGameStatsThenRetryOrNextDay()
 	{
 		StartRound();
 		GameHost.Hold(KeyCode.W, 11);
@@ -292,7 +292,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J17_CheckpointsRecordAndReset()
+	public void CheckpointsRecordAndReset()
 	{
 		StartRound();
 		GameHost.Hold(KeyCode.W, 2.5f);
@@ -309,7 +309,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J18_RearTriggerKillsTheEnemyThatTouchesIt()
+	public void RearTriggerKillsTheEnemyThatTouchesIt()
 	{
 		Wait(0.1f);
 		Gameplay.I.enemyCreator.CreateZombiesForSpawn2();
@@ -332,7 +332,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J19_FinishLineShowsTheComic()
+	public void FinishLineShowsTheComic()
 	{
 		Wait(1);
 		Garage("PurchaseFuel", "PurchaseFuel", "StartGame");
@@ -347,7 +347,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J20_PauseMenuAndResume()
+	public void PauseMenuAndResume()
 	{
 		StartRound();
 		GameHost.Press(KeyCode.P);
@@ -372,7 +372,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J21_SaveAndLoadAcrossARestart()
+	public void SaveAndLoadAcrossARestart()
 	{
 		Wait(1);
 		Garage("PurchaseFuel", "ToggleRight", "BuyCar", "PurchaseTyres", "StartGame");
@@ -395,7 +395,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J22_CameraFollowsTheChosenCarAndTurnsWithTheMouse()
+	public void CameraFollowsTheChosenCarAndTurnsWithTheMouse()
 	{
 		var camera = GameObject.Find("Main Camera").transform;
 		Wait(1);
@@ -409,7 +409,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J23_Scenery()
+	public void Scenery()
 	{
 		Wait(2.5f);
 		Assert.NotEqual(1f, Find<Renderer>("ColouredRock").material.color.r);
@@ -424,7 +424,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J24_PanelFadesAndBCoroutines()
+	public void PanelFadesAndBCoroutines()
 	{
 		Wait(0.35f);
 		Assert.InRange(Find<UIPanel>("Garage").alpha, 0.4f, 0.6f);
@@ -452,7 +452,7 @@ public class Jobs : Play
 	}
 
 	[Fact]
-	public void J25_CurrencyBanksDistanceTimesKills()
+	public void CurrencyBanksDistanceTimesKills()
 	{
 		StartRound();
 		var currency = Car.GetComponent<Currency>();
