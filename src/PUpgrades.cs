@@ -36,7 +36,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 		
 	// Engine Variables //
 	public static float m_currentEngine = 1.0f;
-	private int m_costOfEngine;
 	private static int m_currentEngineUpgrades;
 	private int m_maxEngineUpgrades;
 	
@@ -44,7 +43,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	// Fuel Variables //
 	public static float m_currentFuel = 10.0f;
-	private int m_costOfFuel;
 	private static int m_currentFuelUpgrades;
 	private int m_maxFuelUpgrades;
 	
@@ -52,7 +50,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	// Boost Variables //
 	public static float m_currentBoost;
-	private int m_costOfBoost;
 	private static int m_currentBoostUpgrades;
 	private int m_maxBoostUpgrades;
 	
@@ -61,8 +58,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	// Ammo Variables //
 	private bool m_isWeapon;
 	public static float m_currentAmmo;
-	private int m_costOfAmmo;
-	private int m_costOfWeapon;
 	private static int m_currentAmmoUpgrades;
 	private int m_maxAmmoUpgrades;
 	
@@ -70,7 +65,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	// Tyre Variables //
 	public static float m_currentTyres;
-	private int m_costOfTyres;
 	private static int m_currentTyresUpgrades;
 	private int m_maxTyreUpgrades;
 	
@@ -78,7 +72,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 	
 	// Transmission Variables //
 	public static float m_currentTransmission;
-	private int m_costOfTransmission;
 	private int m_currentTransmissionUpgrades;
 	private int m_maxTransmissionUpgrades;
 	
@@ -121,15 +114,6 @@ public class PUpgrades : GuiALRORIO<PUpgrades>
 		// The player's currency is updated with the cash made in the last round
 		availableCurrency += PPostGameStats.currencyThatRound;
 		SaveAndLoad.I.SaveGame();
-		
-		// Each upgrade cost recieved from the Car Properties script connected to the car the player choses
-		m_costOfEngine = Gameplay.I.CurrentCarProperties.costOfEngine;
-		m_costOfFuel = Gameplay.I.CurrentCarProperties.costOfFuel;
-		m_costOfBoost = Gameplay.I.CurrentCarProperties.costOfBoost;
-		m_costOfWeapon = Gameplay.I.CurrentCarProperties.m_costOfWeapon;
-		m_costOfAmmo = Gameplay.I.CurrentCarProperties.m_costOfAmmo;
-		m_costOfTyres = Gameplay.I.CurrentCarProperties.costOfTyres;
-		m_costOfTransmission = Gameplay.I.CurrentCarProperties.costOfTransmission;
 		
 		// Each max upgrade level recieved from the Car Properties script
 		m_maxEngineUpgrades = Gameplay.I.CurrentCarProperties.m_maxEngineUpgrades;
